@@ -132,7 +132,7 @@ public class main_menu_1 : MonoBehaviour {
         }
 
         if (PlayerPrefs.GetInt("yes_no_rate_us") == 1) {
-            if (PlayerPrefs.GetInt("rate_us_pressed", 0) == 0) {
+            if (PlayerPrefs.GetInt("rate_us_propmt", 0) == 0) {
                 rate_us_panel.SetActive(true);
             } else {
                 share_panel.SetActive(true);
