@@ -21,6 +21,7 @@ while (!Host.QuitRequested && (line = Console.ReadLine ()) != null) {
 	try {
 		if (words.Length == 0) continue;
 		else if (words[0] == "wait") for (int i = 1; i < int.Parse (words[1]); i++) Host.RunFrame ();
+		else if (words[0] == "show" && words.Length > 1 && GameObject.Find (words[1]) == null) Console.WriteLine ("? no active object " + words[1]);
 		else if (words[0] == "show") show (words.Length > 1 ? GameObject.Find (words[1]) : null);
 		else press (words);
 	} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException) {

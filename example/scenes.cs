@@ -90,7 +90,6 @@ public static class scenes {
 		main_menu_1 menu = canvas.AddComponent<main_menu_1> ();
 		menu.env_obj = make ("environment", null, false);
 		menu.header_panel = make ("header_panel", canvas);
-		text ("header_coins", menu.header_panel).gameObject.AddComponent<show_values> ();
 		menu.main_menu_panel = labelled ("main_menu_panel", canvas, "PLAY", "JOUER", "JUGAR");
 		menu.adv_panel = make ("adv_panel", canvas, false);
 		menu.languages_panel = labelled ("languages_panel", canvas, "LANGUAGE", "LANGUE", "IDIOMA");

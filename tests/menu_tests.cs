@@ -154,11 +154,11 @@ public class menu_tests {
 		press ("Weapon_Selection", "play_btn_pressed");
 		List<string> seen = new List<string> ();
 		while (scene == "main_menu") {
-			string shown_now = text ("loading_percentage");
-			if (seen.Count == 0 || seen[seen.Count - 1] != shown_now) seen.Add (shown_now);
+			seen.Add (text ("loading_percentage"));
 			frames (1);
 		}
-		Assert.Equal (new[] { "0%", "25%", "50%", "74%", "99%", "Done" }, seen);
+		Assert.Equal (new[] { "0%", "25%", "50%", "74%", "99%", "Done" }, seen.Distinct ());
+		Assert.Equal (15, seen.Count (shown_now => shown_now == "99%"));
 		Assert.True (shown ("ingame_panel"));
 	}
 
