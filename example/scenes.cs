@@ -7,8 +7,8 @@ using UnityEngine.UI;
 public static class scenes {
 
 	public static void register () {
-		Host.RegisterScene ("main_menu", main_menu);
-		Host.RegisterScene ("1", level);
+		Host.RegisterScene ("main_menu", 0, main_menu);
+		Host.RegisterScene ("1", 1, level);
 	}
 
 	static GameObject make (string name, GameObject parent = null, bool active = true, string tag = "Untagged") {

@@ -187,7 +187,7 @@ namespace UnityEngine {
 		internal const BindingFlags any_instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static readonly List<GameObject> roots = new List<GameObject> ();
 		internal static readonly List<Object> destroy_queue = new List<Object> ();
-		static readonly List<(string name, Action build)> scenes = new List<(string, Action)> ();
+		static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)> ();
 		static readonly List<Routine> routines = new List<Routine> ();
 		static AsyncOperation pending_load;
 		static bool building;
@@ -198,10 +198,8 @@ namespace UnityEngine {
 		public static int FrameCount { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 
-		// The build index of a scene is its place in the order of registration.
-		public static void RegisterScene (string name, Action build) {
-			scenes.RemoveAll (s => s.name == name);
-			scenes.Add ((name, build));
+		public static void RegisterScene (string name, int build_index, Action build) {
+			scenes[build_index] = (name, build);
 		}
 
 		// An object outside the scene, to be copied by Instantiate.
@@ -255,7 +253,7 @@ namespace UnityEngine {
 			foreach (GameObject g in roots) kill (g);
 			roots.Clear ();
 			routines.Clear ();
-			int index = scenes.FindIndex (s => s.name == op.scene);
+			int index = scenes.First (s => s.Value.name == op.scene).Key;
 			building = true;
 			try { scenes[index].build (); } finally { building = false; }
 			active_scene = new Scene { name = op.scene, buildIndex = index };
