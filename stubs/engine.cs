@@ -195,7 +195,7 @@ namespace UnityEngine {
 
 		class Routine { public MonoBehaviour owner; public IEnumerator body; public int frame; public double wake; }
 
-		public static int FrameCount { get; private set; }
+		static int frame_count;
 		public static bool QuitRequested { get; internal set; }
 
 		public static void RegisterScene (string name, int build_index, Action build) {
@@ -214,7 +214,7 @@ namespace UnityEngine {
 
 		// One frame: the scene load that is due, pending Starts, Updates, coroutines and Invokes, then destroys.
 		public static void RunFrame () {
-			FrameCount++;
+			frame_count++;
 			Time.time += Time.deltaTime;
 			if (pending_load != null) {
 				if (pending_load.progress < 0.9f) pending_load.steps++;
@@ -232,7 +232,7 @@ namespace UnityEngine {
 			}
 			foreach (Routine r in routines.ToArray ()) {
 				if (r.owner == null || !r.owner.gameObject.activeInHierarchy) routines.Remove (r);
-				else if (r.frame < FrameCount && Time.time >= r.wake) step (r);
+				else if (r.frame < frame_count && Time.time >= r.wake) step (r);
 			}
 			foreach (Object obj in destroy_queue.ToArray ()) {
 				if (obj is Component c) {
@@ -253,10 +253,10 @@ namespace UnityEngine {
 			foreach (GameObject g in roots) kill (g);
 			roots.Clear ();
 			routines.Clear ();
-			int index = scenes.First (s => s.Value.name == op.scene).Key;
+			KeyValuePair<int, (string name, Action build)> scene = scenes.First (s => s.Value.name == op.scene);
 			building = true;
-			try { scenes[index].build (); } finally { building = false; }
-			active_scene = new Scene { name = op.scene, buildIndex = index };
+			try { scene.Value.build (); } finally { building = false; }
+			active_scene = new Scene { name = op.scene, buildIndex = scene.Key };
 			foreach (GameObject g in roots.ToArray ()) {
 				if (g.activeSelf) activate (g);
 			}
@@ -333,7 +333,7 @@ namespace UnityEngine {
 			try { more = r.body.MoveNext (); } catch (Exception e) { log (e); more = false; }
 			routines.Remove (r);
 			if (!more) return;
-			r.frame = FrameCount;
+			r.frame = frame_count;
 			r.wake = r.body.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 			routines.Add (r);
 		}
