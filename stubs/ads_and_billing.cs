@@ -3,8 +3,6 @@
 using UnityEngine;
 
 public class ads_and_billing : MonoBehaviour {
-	GameObject callback_object;
-
 	void start_ad () { print ("ads: no ad shown (stand-in)"); }
 	void buy_remove_ads () { refuse ("remove ads"); }
 	void get_values_of_coins () { print ("billing: no coin values from the store (stand-in)"); }
@@ -14,8 +12,8 @@ public class ads_and_billing : MonoBehaviour {
 	void buy_cash_pack_4 () { refuse ("cash pack 4"); }
 	void buy_cash_pack_5 () { refuse ("cash pack 5"); }
 
+	// No purchase is ever answered, so the caller is only named.
 	void get_callback_gameobject (GameObject caller) {
-		callback_object = caller;
 		print ("billing: answers go to " + caller.name);
 	}
 
