@@ -71,7 +71,7 @@ public class loading_text : MonoBehaviour {
             // Rescales Unity's 0 to 0.9 range to 0 to 1. For example, 0.45 becomes 0.5 and shows
             // as 50%.
             float progress = Mathf.Clamp01(ao.progress / 0.9f);
-            loading_bar.fillAmount = ao.progress;
+            loading_bar.fillAmount = progress;
             float progress_float = progress * 100f;
             int percentage = (int)progress_float;
             if (ao.progress == 0.9f) {

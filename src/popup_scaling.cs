@@ -21,6 +21,7 @@ public class popup_scaling : MonoBehaviour
 	public Vector3 quickSlideDistance = new Vector3(-200f,0f,0f);
 	public GameObject[] next_obj;
 	bool once = false;
+	bool effect_spawned = false;
 	private bool first_time = true;
 
 	Vector3 start_scale,final_scale;
@@ -41,6 +42,7 @@ public class popup_scaling : MonoBehaviour
 			return;
 		}
 		once = false;
+		effect_spawned = false;
 		if (next_obj.Length > 0) {
 			foreach (GameObject go in next_obj) {
 				go.SetActive (false);
@@ -104,13 +106,13 @@ public class popup_scaling : MonoBehaviour
 			incrementStep+=0.03f;
 			transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(final_scale_factor, final_scale_factor ,final_scale_factor), curve.Evaluate(incrementStep)); 
 		}
-		if (is_sound_depended) {
+		if (is_sound_depended && !GameManager1.isSoundMute) {
 			transform.localScale = Vector3.Lerp (transform.localScale, new Vector3 (final_scale_factor, final_scale_factor, final_scale_factor), curve.Evaluate (incrementStep)); 
 			// Progress is paced by the clip length, so a 2 s clip finishes the scale-in after 2 s.
 			// The end effect spawns at 30%.
 			incrementStep+= Time.deltaTime/sound_time;
-			if (incrementStep >= 0.3f && !once) {
-				once = true;
+			if (incrementStep >= 0.3f && !effect_spawned) {
+				effect_spawned = true;
 				Instantiate (sound_end_effect, new Vector3 (transform.position.x, transform.position.y, instantiate_z_pos), Quaternion.identity);
 			}
 		} 

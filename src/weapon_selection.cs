@@ -136,6 +136,7 @@ public class weapon_selection : MonoBehaviour {
 	public void prev_weapon_btn_click()
 	{
 		guns [current_weapon].SetActive (false);
+		guns_activated_blip [current_weapon].SetActive (false);
 		// Going below 1 wraps to the last weapon: from 1 it goes to 3, so guns needs at least
 		// total_weapons + 1 entries.
 		current_weapon--;
@@ -143,6 +144,7 @@ public class weapon_selection : MonoBehaviour {
 			current_weapon = total_weapons;
 		}
 		guns [current_weapon].SetActive (true);
+		guns_activated_blip [current_weapon].SetActive (true);
 
 
 

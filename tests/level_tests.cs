@@ -129,8 +129,7 @@ public class level_tests {
 		press ("Canvas", "rate_us_pressed");
 		Assert.Contains ("OpenURL " + links.rate_us_link, printed);
 
-		// Rated from the menu; the share prompt comes at every other level end.
-		PlayerPrefs.SetInt ("rate_us_propmt", 1);
+		// Once rated, the share prompt comes at every other level end.
 		press ("Canvas", "restart_btn_pressed");
 		frames (30);
 		press ("Canvas", "game_is_ended", true);

@@ -114,7 +114,7 @@ public class menu_tests {
 		Assert.Equal ("10", text ("weapon_coins"));
 		Assert.True (shown ("gun_1"));
 		press ("Weapon_Selection", "prev_weapon_btn_click");
-		Assert.True (shown ("gun_3"));
+		Assert.True (shown ("gun_3") && shown ("blip_3") && !shown ("blip_1"));
 		press ("Weapon_Selection", "buy_weapon", find ("gun_3_price").GetComponent<Text> ());
 		Assert.True (shown ("not_enough_coins"));
 		Assert.Equal (1, game_data.Instance.get_ist_weapon_no ());
@@ -177,5 +177,23 @@ public class menu_tests {
 		Assert.False (shown ("want_to_rate_buttons"));
 		frames (2);
 		Assert.True (shown ("want_to_rate_buttons"));
+
+		// One paced by its hit sound: muted and paused it still ends; with sound it spawns its effect too.
+		GameObject rate = find ("Canvas").GetComponent<main_menu_1> ().rate_us_panel;
+		popup_scaling paced = rate.GetComponent<popup_scaling> ();
+		rate.AddComponent<AudioSource> ();
+		paced.is_sound_depended = true;
+		paced.hit_sound = new AudioClip { name = "hit" };
+		paced.sound_end_effect = new GameObject ("hit_effect");
+		GameManager1.isSoundMute = true;
+		press ("Canvas", "yes_or_no", 1);
+		frames (34);
+		Assert.True (shown ("rate_us_panel_buttons"));
+		GameManager1.isSoundMute = false;
+		Time.timeScale = 1;
+		rate.SetActive (false);
+		press ("Canvas", "yes_or_no", 1);
+		frames (70);
+		Assert.True (shown ("hit_effect(Clone)") && shown ("rate_us_panel_buttons"));
 	}
 }
