@@ -59,9 +59,8 @@ public class InGameGUI : MonoBehaviour
 	{
 		Mode = 0;
 		player_health = 100;
-		// -1 is SleepTimeout.NeverSleep, so the screen stays on during play even without touch
-		// input.
-		Screen.sleepTimeout = -1;
+		// The screen stays on during play even without touch input.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 
 	}

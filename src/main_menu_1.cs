@@ -86,8 +86,7 @@ public class main_menu_1 : MonoBehaviour {
         }
 
 
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.orientation = UnityEngine.ScreenOrientation.LandscapeLeft;
     }
 
@@ -174,7 +173,7 @@ public class main_menu_1 : MonoBehaviour {
         level_no = level_no_pressed;
         // Levels are numbered globally, 40 per mission. For example, mission 2 with level 5 gives
         // 85.
-        level_no = level_no + mission_no * 40;
+        level_no = level_no + mission_no * levels_in_mission;
         GameManager.level_no = level_no;
         level_selection_panel.SetActive(false);
         Weapon_Selection.SetActive(true);

@@ -32,6 +32,10 @@ namespace UnityEngine {
 
 	public enum ScreenOrientation { LandscapeLeft }
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public static class Screen {
 		public static int sleepTimeout;
 		public static ScreenOrientation orientation;
