@@ -84,8 +84,7 @@ public class InGameGUI : MonoBehaviour
 			PlayerPrefs.SetInt ("video_watched", 0);
 		}
 		update_soldier_killed ();
-		int overall_damage = 0;
-		health_changes (overall_damage);
+		health_changes (0);
 
 
 	}
@@ -344,7 +343,6 @@ public class InGameGUI : MonoBehaviour
 		store_controller.calculate_variable_values ();
 		int array_missiles = PlayerPrefs.GetInt ("saved_missiles", 0);
 		if (array_missiles > last_saved_missile_count &&  rocket_launcher_obj != null) {
-			int saved_missle = array_missiles - last_saved_missile_count;
 		} else if (rocket_launcher_obj != null) {
 		}
 

@@ -83,7 +83,6 @@ public class heli_controller : MonoBehaviour {
 					if (weapon != null) {
 						start_moving = true;
 						weapon.SendMessage ("start_firing");
-						start_moving = true;
 					}
 				}
 			}
@@ -135,7 +134,7 @@ public class heli_controller : MonoBehaviour {
 				GameManager.heli_destroyed++;
 
 				if(air_strike_explosion != null)
-					Instantiate (air_strike_explosion, transform.position, Quaternion.identity);;
+					Instantiate (air_strike_explosion, transform.position, Quaternion.identity);
 				
 				Destroy (gameObject);
 			}

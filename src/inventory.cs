@@ -19,10 +19,9 @@ public class inventory : MonoBehaviour {
 
 	void Awake()
 	{
-		string ss=weapon_number.ToString();
 					// Key is "weapon_<weapon_number>_<inventory_name>", e.g. 2 and "damage" give
 					// "weapon_2_damage"; weapon_selection reads these keys.
-					weapon_name="weapon_" + ss + "_" + inventory_name;
+					weapon_name="weapon_" + weapon_number + "_" + inventory_name;
 					set_player_prefs ();
 
 	}

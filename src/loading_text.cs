@@ -72,8 +72,7 @@ public class loading_text : MonoBehaviour {
             // as 50%.
             float progress = Mathf.Clamp01(ao.progress / 0.9f);
             loading_bar.fillAmount = progress;
-            float progress_float = progress * 100f;
-            int percentage = (int)progress_float;
+            int percentage = (int)(progress * 100f);
             if (ao.progress == 0.9f) {
                 loading_bar.fillAmount = 1;
                 // Once loading reaches 0.9, the bar shows 99% for 15 frames before the scene
