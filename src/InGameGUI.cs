@@ -11,7 +11,7 @@ public class InGameGUI : MonoBehaviour
 	public  static int ads_counter = 0;
 
 	bool is_game_ended = false,game_status = false;
-	int soldier_killed = 0,infantry_units_killed = 0,heli_destroyed = 0,total_coins = 0;
+	int soldier_killed = 0,humvee_destroyed = 0,heli_destroyed = 0,total_coins = 0;
 	int player_health = 100,level_no, failure_rand;
 	GameObject player;
 	int total_air_strikes,total_shields,total_medic_packs;
@@ -243,12 +243,12 @@ public class InGameGUI : MonoBehaviour
 	public void calculate_scores ()
 	{
 		soldier_killed = GameManager.soldier_killed;
-		infantry_units_killed = GameManager.humvee_destroyed;
+		humvee_destroyed = GameManager.humvee_destroyed;
 		heli_destroyed = GameManager.heli_destroyed;
-		// The int overload gives 3, 4 or 5 coins per soldier. For example, 10 soldiers with frand
-		// 4, 2 humvees and 1 heli give 40 + 10 + 10 = 60 coins.
-		int frand = Random.Range (3, 6);
-		total_coins = soldier_killed * frand + infantry_units_killed * 5 + heli_destroyed * 10;
+		// The int overload gives 3, 4 or 5 coins per soldier. For example, 10 soldiers at 4 coins,
+		// 2 humvees and 1 heli give 40 + 10 + 10 = 60 coins.
+		int coins_per_soldier = Random.Range (3, 6);
+		total_coins = soldier_killed * coins_per_soldier + humvee_destroyed * 5 + heli_destroyed * 10;
 		// Coins and unlocks are only saved on a win. On a loss total_coins is computed but never
 		// stored.
 		if (game_status) {
@@ -262,9 +262,9 @@ public class InGameGUI : MonoBehaviour
 				// Unlocking the level after 9 also grants 3 extra air strikes, added to the saved
 				// count.
 				if (unlocked_levels == 9) {
-					int air_strikesz = PlayerPrefs.GetInt ("air_strike_count");
-					air_strikesz = air_strikesz + 3;
-					PlayerPrefs.SetInt ("air_strike_count", air_strikesz);
+					int air_strikes = PlayerPrefs.GetInt ("air_strike_count");
+					air_strikes = air_strikes + 3;
+					PlayerPrefs.SetInt ("air_strike_count", air_strikes);
 				}
 				unlocked_levels++;
 				PlayerPrefs.SetInt ("levels_unlocked", unlocked_levels);
@@ -315,9 +315,9 @@ public class InGameGUI : MonoBehaviour
 	{
 		// Stores the smaller of the live and saved rocket counts, so the saved count can only go
 		// down here.
-		int array_missiles = PlayerPrefs.GetInt ("saved_missiles", 0);
-		if (rocket_remaining > array_missiles) {
-			PlayerPrefs.SetInt ("saved_missiles", array_missiles);
+		int saved_missiles = PlayerPrefs.GetInt ("saved_missiles", 0);
+		if (rocket_remaining > saved_missiles) {
+			PlayerPrefs.SetInt ("saved_missiles", saved_missiles);
 		} else {
 			PlayerPrefs.SetInt ("saved_missiles", rocket_remaining);
 		}
@@ -341,8 +341,8 @@ public class InGameGUI : MonoBehaviour
 	public void refresh_values ()
 	{
 		store_controller.calculate_variable_values ();
-		int array_missiles = PlayerPrefs.GetInt ("saved_missiles", 0);
-		if (array_missiles > last_saved_missile_count &&  rocket_launcher_obj != null) {
+		int saved_missiles = PlayerPrefs.GetInt ("saved_missiles", 0);
+		if (saved_missiles > last_saved_missile_count &&  rocket_launcher_obj != null) {
 		} else if (rocket_launcher_obj != null) {
 		}
 
@@ -465,9 +465,9 @@ public class InGameGUI : MonoBehaviour
 		nec_panel.SetActive (true);
 	}
 
-	public void update_rocket_count_left(int temp)
+	public void update_rocket_count_left(int rockets_left)
 	{
-		rocket_count_left.GetComponent<Text> ().text = temp.ToString();
+		rocket_count_left.GetComponent<Text> ().text = rockets_left.ToString();
 	}
 
 	public void switch_gun()
@@ -486,9 +486,9 @@ public class InGameGUI : MonoBehaviour
 		player.SendMessage("SwitchGun");
 	}
 
-	public void set_weapon_number (int temp)
+	public void set_weapon_number (int weapon_number)
 	{
-		weapon_number_is = temp;
+		weapon_number_is = weapon_number;
 	}
 
 	public void fb_link ()
@@ -496,13 +496,13 @@ public class InGameGUI : MonoBehaviour
 		Application.OpenURL (links.fb_link);
 	}
 
-	public void yes_or_no (int temp)
+	public void yes_or_no (int answer)
 	{
-		if (temp == 1) {
+		if (answer == 1) {
 			want_to_rate.SetActive (false);
 			PlayerPrefs.SetInt ("yes_no_rate_us", 1);
 			check_is_heyzap_avail ();
-		} else if (temp == 0) {
+		} else if (answer == 0) {
 			want_to_rate.SetActive (false);
 			PlayerPrefs.SetInt ("yes_no_rate_us", 0);
 		}

@@ -152,9 +152,9 @@ public class main_menu_1 : MonoBehaviour {
         Camera.main.SendMessage("Click");
     }
 
-    public void mission_btn_pressed(int mission_no1) {
+    public void mission_btn_pressed(int mission_no_pressed) {
         // Kept so level_btn_pressed can build the global level number.
-        mission_no = mission_no1;
+        mission_no = mission_no_pressed;
         mission_selection_panel.SetActive(false);
         level_selection_panel.SetActive(true);
         Camera.main.SendMessage("Click");
@@ -210,7 +210,7 @@ public class main_menu_1 : MonoBehaviour {
     /// <summary>
     /// Same as music_clicked but for sound, using the "Sound" key and sprite_swap2.
     /// </summary>
-    public void sound_clicked(GameObject sound_btnClicked) {
+    public void sound_clicked(GameObject button_clicked) {
         if (!isSoundMute) {
             Camera.main.SendMessage("Click");
             isSoundMute = true;
@@ -222,7 +222,7 @@ public class main_menu_1 : MonoBehaviour {
             PlayerPrefs.SetString("Sound", "no");
             GameManager1.isSoundMute = false;
         }
-        sound_btnClicked.SendMessage("sprite_swap2");
+        button_clicked.SendMessage("sprite_swap2");
     }
 
     public void back_of_setting_pressed() {
@@ -352,12 +352,12 @@ public class main_menu_1 : MonoBehaviour {
     /// 1 records a yes and shows the rate popup. 0 records a no and quits. Any other value does
     /// nothing.
     /// </summary>
-    public void yes_or_no(int temp) {
-        if (temp == 1) {
+    public void yes_or_no(int answer) {
+        if (answer == 1) {
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 1);
             show_pop_up();
-        } else if (temp == 0) {
+        } else if (answer == 0) {
 
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 0);
