@@ -18,7 +18,7 @@ public class drone_controller : MonoBehaviour {
 	bool is_destroyed ;
 	int total_health ;
 
-	Transform temp_target ;
+	Transform destination ;
 
 	public GameObject weapon ;
 	public GameObject air_strike_explosion ;
@@ -29,18 +29,18 @@ public class drone_controller : MonoBehaviour {
 	void Start () {
 		player = GameObject.FindGameObjectWithTag ("Player").transform;
 
-		class_of_trans temp_trans_container = GameObject.FindGameObjectWithTag ("drone_dest_first_pos").GetComponent<class_of_trans> ();
+		class_of_trans destinations = GameObject.FindGameObjectWithTag ("drone_dest_first_pos").GetComponent<class_of_trans> ();
 
 		int rand_id = 0 ;
 		// A value of -1 means my_spawn_id was never called. An out-of-range id also falls back to
 		// a random first position, so the id only counts if it is set before Start runs.
-		if (my_pos_id == -1 || my_pos_id >= temp_trans_container.trasn.Length) {
-			rand_id = Random.Range (0, temp_trans_container.trasn.Length);
+		if (my_pos_id == -1 || my_pos_id >= destinations.trasn.Length) {
+			rand_id = Random.Range (0, destinations.trasn.Length);
 		} else {
 			rand_id = my_pos_id ;
 		}
 
-		temp_target = temp_trans_container.trasn [rand_id];
+		destination = destinations.trasn [rand_id];
 		flying = true;
 		total_health = 700;
 	}
@@ -48,7 +48,7 @@ public class drone_controller : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (flying) {
-			Quaternion flight_rot = Quaternion.LookRotation ((temp_target.position-transform.position));
+			Quaternion flight_rot = Quaternion.LookRotation ((destination.position-transform.position));
 			transform.rotation = Quaternion.Slerp (transform.rotation, flight_rot, 0.03f);
 			transform.Translate (Vector3.forward * speed * Time.deltaTime);
 			need_rotation = true ;
@@ -59,11 +59,11 @@ public class drone_controller : MonoBehaviour {
 				Quaternion target_rot = Quaternion.LookRotation((player.position-transform.position));
 				transform.rotation = Quaternion.Slerp(transform.rotation, target_rot, 0.06f);
 
-				Vector3 hang_fwd = (player.position - transform.position ).normalized ;
-				float dotResult = Vector3.Dot(hang_fwd, transform.forward);
+				Vector3 direction_to_player = (player.position - transform.position ).normalized ;
+				float dot_product = Vector3.Dot(direction_to_player, transform.forward);
 				// A dot product above 0.1 means the player is within about 84 degrees of the nose.
 				// The drone then snaps the rest of the way with LookAt.
-				if (dotResult > 0.1f) {
+				if (dot_product > 0.1f) {
 					transform.LookAt (player.position);
 					// Drone is now looking at the boat
 					need_rotation = false ;
@@ -88,7 +88,7 @@ public class drone_controller : MonoBehaviour {
 		// Arrival is not checked for the first 7 flying frames. The counter never resets, so after
 		// that it is checked every frame.
 		if (counter >= 7) {
-			float dist = Vector3.Distance (transform.position, temp_target.position);
+			float dist = Vector3.Distance (transform.position, destination.position);
 			if (dist < 2f) {
 				flying = false;
 			}

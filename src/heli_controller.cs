@@ -18,7 +18,7 @@ public class heli_controller : MonoBehaviour {
 
 	private float damping = 0.9f;
 	private int speed = 20;
-	private Transform temp_target;
+	private Transform destination;
 
 	public GameObject air_strike_explosion;
 
@@ -29,18 +29,18 @@ public class heli_controller : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		player = GameObject.FindGameObjectWithTag ("Player").transform;
-		class_of_trans temp_class = GameObject.FindGameObjectWithTag ("heli_dest_pos").GetComponent<class_of_trans> ();
+		class_of_trans destinations = GameObject.FindGameObjectWithTag ("heli_dest_pos").GetComponent<class_of_trans> ();
 		int rand_id;
 		// Unless my_spawn_id set a valid slot before Start ran, a random destination is picked.
 		// Out-of-range ids also fall back to random.
-		if (my_pos_id == -1 || my_pos_id >= temp_class.trasn.Length)
-			rand_id = Random.Range (0, temp_class.trasn.Length); 
+		if (my_pos_id == -1 || my_pos_id >= destinations.trasn.Length)
+			rand_id = Random.Range (0, destinations.trasn.Length); 
 		else
 			rand_id = my_pos_id;
 				
 
 
-		temp_target = temp_class.trasn [rand_id];
+		destination = destinations.trasn [rand_id];
 		flying = true;
 
 		total_health = 1500;
@@ -57,7 +57,7 @@ public class heli_controller : MonoBehaviour {
 		// Flies forward along its own heading while turning toward the target, so it arrives on a
 		// curve rather than a straight line.
 		if (flying) {
-			Quaternion lookatRotation = Quaternion.LookRotation (temp_target.position - transform.position);
+			Quaternion lookatRotation = Quaternion.LookRotation (destination.position - transform.position);
 			transform.rotation = Quaternion.Slerp (transform.rotation, lookatRotation, 0.03f);
 			transform.Translate (Vector3.forward * speed * Time.deltaTime);
 
@@ -98,7 +98,7 @@ public class heli_controller : MonoBehaviour {
 		// The counter is never reset, so after the first 7 flying frames the 2-unit arrival check
 		// runs every frame.
 		if (counter >= 7) {
-				float target_distance = Vector3.Distance (transform.position, temp_target.position);
+				float target_distance = Vector3.Distance (transform.position, destination.position);
 
 			if (target_distance < 2.0f) {
 					flying = false;
