@@ -12,7 +12,7 @@ public class inventory : MonoBehaviour {
 	public   GameObject not_enough_coinobj;
 	public int[] upgrade_prices;
 	public  Image bar_image;
-	string weapon_name;
+	string upgrade_key;
 	int next_invent_no;
 
 
@@ -21,7 +21,7 @@ public class inventory : MonoBehaviour {
 	{
 					// Key is "weapon_<weapon_number>_<inventory_name>", e.g. 2 and "damage" give
 					// "weapon_2_damage"; weapon_selection reads these keys.
-					weapon_name="weapon_" + weapon_number + "_" + inventory_name;
+					upgrade_key="weapon_" + weapon_number + "_" + inventory_name;
 					set_player_prefs ();
 
 	}
@@ -46,9 +46,9 @@ public class inventory : MonoBehaviour {
 	public void set_player_prefs()
 	{
 		// Seeds the level only once, so saved upgrades survive restarts.
-		if(!PlayerPrefs.HasKey(weapon_name))
+		if(!PlayerPrefs.HasKey(upgrade_key))
 		{
-			PlayerPrefs.SetInt(weapon_name,initial_value);
+			PlayerPrefs.SetInt(upgrade_key,initial_value);
 		}
 
 
@@ -61,7 +61,7 @@ public class inventory : MonoBehaviour {
 
 
 
-		int current_value= PlayerPrefs.GetInt(weapon_name);
+		int current_value= PlayerPrefs.GetInt(upgrade_key);
 
 
 		if(current_value<final_value)
@@ -84,7 +84,7 @@ public class inventory : MonoBehaviour {
 
 
 
-		int current_value= PlayerPrefs.GetInt(weapon_name);
+		int current_value= PlayerPrefs.GetInt(upgrade_key);
 
 
 
@@ -125,7 +125,7 @@ public class inventory : MonoBehaviour {
 		if( total_coins>= price)
 		{
 			// Save the level before fill_bar so the bar and price reflect it.
-			PlayerPrefs.SetInt(weapon_name, next_invent_no);
+			PlayerPrefs.SetInt(upgrade_key, next_invent_no);
 			 print ("next invent number is " + next_invent_no);
 			fill_bar();
 			total_coins -= price;

@@ -30,9 +30,9 @@ public class loading_text : MonoBehaviour {
     void OnEnable() {
         loaded = false;
         if (objs.Length > 0) {
-            foreach (GameObject game_object_obj in objs) {
-                if (game_object_obj != null) {
-                    game_object_obj.SetActive(false);
+            foreach (GameObject obj in objs) {
+                if (obj != null) {
+                    obj.SetActive(false);
                 }
             }
         }

@@ -38,14 +38,14 @@ public class nec_selection : MonoBehaviour {
     }
 
     void show_val() {
-        show_values[] game_obj = FindObjectsOfType(typeof(show_values)) as show_values[];
-        foreach (show_values elem in game_obj) {
+        show_values[] coin_labels = FindObjectsOfType(typeof(show_values)) as show_values[];
+        foreach (show_values elem in coin_labels) {
             elem.show();
         }
     }
 
-    public void set_prev_panel(GameObject setter_obj) {
-        prev_panel = setter_obj;
+    public void set_prev_panel(GameObject panel) {
+        prev_panel = panel;
     }
     public void buy_coins_pack_one() {
         Debug.Log("pack one");

@@ -21,7 +21,7 @@ public class weapon_selection : MonoBehaviour {
 	public GameObject store_panel;
 
 	  public GameObject loading_panel;
-	   int rpg_indexer = 5 ;
+	   int rpg_weapon_no = 5 ;
 
 	public static bool is_weapon_selection = false;
 	// Use this for initialization
@@ -30,10 +30,10 @@ public class weapon_selection : MonoBehaviour {
 	{
 
 		// Weapon 5 counts as unlocked from the first run; an existing value is kept.
-		if(!PlayerPrefs.HasKey("weapons_unlocked_" + rpg_indexer))
+		if(!PlayerPrefs.HasKey("weapons_unlocked_" + rpg_weapon_no))
 		{
 
-				PlayerPrefs.SetInt("weapons_unlocked_" + rpg_indexer,1);
+				PlayerPrefs.SetInt("weapons_unlocked_" + rpg_weapon_no,1);
 
 		}
 
@@ -162,12 +162,12 @@ public class weapon_selection : MonoBehaviour {
 
 
 		// FindObjectsOfType returns only active objects, so hidden coin labels are skipped.
-		show_values [] s =(show_values []) FindObjectsOfType(typeof(show_values));
+		show_values [] coin_labels =(show_values []) FindObjectsOfType(typeof(show_values));
 
 
-		foreach(show_values t in s)
+		foreach(show_values label in coin_labels)
 		{
-			t.show();
+			label.show();
 		}
 	}
 
